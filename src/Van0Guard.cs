@@ -73,7 +73,8 @@ namespace VAN_0
             else
             {
                 // The 32-bit Chrome install path is tried first. Otherwise the 64-bit path is
-                // launched without checking that it exists.
+                // launched; when Chrome is at neither path, no browser is opened and the checks
+                // go on.
                 FileInfo chromeFileInfo = new FileInfo(@"C:\Program Files (x86)\Google\Chrome\Application\chrome.exe");
 
                 if (chromeFileInfo.Exists)
@@ -86,7 +87,13 @@ namespace VAN_0
                 {
                     string url = "http://gallevia.co.kr";
                     ProcessStartInfo processStartInfo = new ProcessStartInfo(@"C:\Program Files\Google\Chrome\Application\chrome.exe", url);
-                    Process.Start(processStartInfo);
+                    try
+                    {
+                        Process.Start(processStartInfo);
+                    }
+                    catch (System.ComponentModel.Win32Exception)
+                    {
+                    }
                 }
 
             }
@@ -140,7 +147,7 @@ namespace VAN_0
             foreach (Process process in processes)
             {
                 // 0 << 0 | 15 << 0 equals 15 (binary 1111), which means logical processors 0 to 3.
-                process.ProcessorAffinity = (IntPtr)(0 << 0 | 15 << 0);
+                SetAffinity(process, (IntPtr)(0 << 0 | 15 << 0));
             }
 
             // The flag is false when at least one process matched. The loop alone would already do
@@ -158,7 +165,7 @@ namespace VAN_0
                 {
                     // 6 | 63 equals 63, because 6's bits lie inside 63. The result is binary
                     // 111111, which means logical processors 0 to 5.
-                    process.ProcessorAffinity = (IntPtr)(6 << 0 | 63 << 0);
+                    SetAffinity(process, (IntPtr)(6 << 0 | 63 << 0));
                 }
             }
 
@@ -173,7 +180,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes2)
                 {
-                    process.ProcessorAffinity = (IntPtr)(6 << 0 | 63 << 0);
+                    SetAffinity(process, (IntPtr)(6 << 0 | 63 << 0));
                 }
             }
 
@@ -189,7 +196,7 @@ namespace VAN_0
                 foreach (Process process in processes3)
                 {
                     // 0 | 63 equals 63, the same processors 0 to 5 as the 6 | 63 entries above.
-                    process.ProcessorAffinity = (IntPtr)(0 << 0 | 63 << 0);
+                    SetAffinity(process, (IntPtr)(0 << 0 | 63 << 0));
                 }
             }
 
@@ -204,7 +211,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes4)
                 {
-                    process.ProcessorAffinity = (IntPtr)(0 << 0 | 63 << 0);
+                    SetAffinity(process, (IntPtr)(0 << 0 | 63 << 0));
                 }
             }
 
@@ -219,7 +226,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes5)
                 {
-                    process.ProcessorAffinity = (IntPtr)(6 << 0 | 63 << 0);
+                    SetAffinity(process, (IntPtr)(6 << 0 | 63 << 0));
                 }
             }
 
@@ -234,7 +241,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes6)
                 {
-                    process.ProcessorAffinity = (IntPtr)(0 << 0 | 63 << 0);
+                    SetAffinity(process, (IntPtr)(0 << 0 | 63 << 0));
                 }
             }
 
@@ -249,7 +256,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes7)
                 {
-                    process.ProcessorAffinity = (IntPtr)(0 << 0 | 63 << 0);
+                    SetAffinity(process, (IntPtr)(0 << 0 | 63 << 0));
                 }
             }
 
@@ -264,7 +271,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes8)
                 {
-                    process.ProcessorAffinity = (IntPtr)(0 << 0 | 63 << 0);
+                    SetAffinity(process, (IntPtr)(0 << 0 | 63 << 0));
                 }
             }
 
@@ -279,7 +286,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes9)
                 {
-                    process.ProcessorAffinity = (IntPtr)(0 << 0 | 63 << 0);
+                    SetAffinity(process, (IntPtr)(0 << 0 | 63 << 0));
                 }
             }
         }
@@ -295,7 +302,7 @@ namespace VAN_0
             {
                 // 15 means logical processors 0 to 3, matching the mask used on the 10-processor
                 // table.
-                process.ProcessorAffinity = (IntPtr)(0 << 0 | 15 << 0);
+                SetAffinity(process, (IntPtr)(0 << 0 | 15 << 0));
             }            
 
             bool vgcbool = true;
@@ -311,7 +318,7 @@ namespace VAN_0
                 {
                     // 3 | 255 equals 255 (binary 11111111), which means logical processors 0 to 7.
                     // The bits for processors 8 to 19 stay clear.
-                    process.ProcessorAffinity = (IntPtr)(3 << 0 | 255 << 0);
+                    SetAffinity(process, (IntPtr)(3 << 0 | 255 << 0));
                 }
             }
 
@@ -326,7 +333,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes2)
                 {
-                    process.ProcessorAffinity = (IntPtr)(3 << 0 | 255 << 0);
+                    SetAffinity(process, (IntPtr)(3 << 0 | 255 << 0));
                 }
             }
 
@@ -341,7 +348,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes3)
                 {
-                    process.ProcessorAffinity = (IntPtr)(3 << 0 | 255 << 0);
+                    SetAffinity(process, (IntPtr)(3 << 0 | 255 << 0));
                 }
             }
 
@@ -356,7 +363,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes4)
                 {
-                    process.ProcessorAffinity = (IntPtr)(3 << 0 | 255 << 0);
+                    SetAffinity(process, (IntPtr)(3 << 0 | 255 << 0));
                 }
             }
 
@@ -371,7 +378,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes5)
                 {
-                    process.ProcessorAffinity = (IntPtr)(3 << 0 | 255 << 0);
+                    SetAffinity(process, (IntPtr)(3 << 0 | 255 << 0));
                 }
             }
 
@@ -386,7 +393,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes6)
                 {
-                    process.ProcessorAffinity = (IntPtr)(3 << 0 | 255 << 0);
+                    SetAffinity(process, (IntPtr)(3 << 0 | 255 << 0));
                 }
             }
 
@@ -401,7 +408,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes7)
                 {
-                    process.ProcessorAffinity = (IntPtr)(3 << 0 | 255 << 0);
+                    SetAffinity(process, (IntPtr)(3 << 0 | 255 << 0));
                 }
             }
 
@@ -416,7 +423,7 @@ namespace VAN_0
             {
                 foreach (Process process in processes8)
                 {
-                    process.ProcessorAffinity = (IntPtr)(3 << 0 | 255 << 0);
+                    SetAffinity(process, (IntPtr)(3 << 0 | 255 << 0));
                 }
             }
 
@@ -431,8 +438,27 @@ namespace VAN_0
             {
                 foreach (Process process in processes9)
                 {
-                    process.ProcessorAffinity = (IntPtr)(3 << 0 | 255 << 0);
+                    SetAffinity(process, (IntPtr)(3 << 0 | 255 << 0));
                 }
+            }
+        }
+
+        /// <summary>
+        /// Sets one process's mask. A process that has exited since the lookup, or that this
+        /// account may not change, is skipped, so that the rest of the table is still applied and
+        /// the tick does not end the program.
+        /// </summary>
+        static void SetAffinity(Process process, IntPtr mask)
+        {
+            try
+            {
+                process.ProcessorAffinity = mask;
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
             }
         }
 

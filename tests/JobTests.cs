@@ -72,6 +72,16 @@ public sealed class JobTests : IDisposable
     }
 
     [Fact]
+    public void Browser_WithoutChrome_TheProgramRunsOn()
+    {
+        var (program, output) = Start(10, chrome: false);
+        Assert.True(WaitFor(() => Shows("^Vanguard Guard$")));
+        Thread.Sleep(2000);
+        Assert.False(program.HasExited);
+        Assert.Equal("", output.ToString());
+    }
+
+    [Fact]
     public void OtherProcessorCount_ShowsErrorAndExits()
     {
         var (program, output) = Start(8);
@@ -80,10 +90,13 @@ public sealed class JobTests : IDisposable
         Assert.Equal(Chrome64 + "\n", output.ToString());
     }
 
-    (Process, StringBuilder) Start(int processors, string? exe = null)
+    /// <summary>Starts the program; without chrome, in a mount namespace of its own that hides the installed Chrome stand-in.</summary>
+    (Process, StringBuilder) Start(int processors, string? exe = null, bool chrome = true)
     {
         var output = new StringBuilder();
-        var program = Run(Path.Combine(Root, "stubs/start"), processors.ToString(), exe ?? Path.Combine(Build, "Van0guard.exe"));
+        string[] start = { Path.Combine(Root, "stubs/start"), processors.ToString(), exe ?? Path.Combine(Build, "Van0guard.exe") };
+        var program = chrome ? Run(start[0], start[1..])
+            : Run("unshare", ["-m", "sh", "-c", "mount -t tmpfs none '/Program Files' && exec \"$@\"", "sh", .. start]);
         program.OutputDataReceived += (_, e) => { if (e.Data != null) lock (output) output.Append(e.Data).Append('\n'); };
         program.BeginOutputReadLine();
         return (program, output);
