@@ -63,10 +63,10 @@ namespace VAN_0
             }
 
             //3=크롬 브라우저 윈도우
-            FileInfo chromeFileInfo1 = new FileInfo(@"C:\Windows\gallevia.co.kr.exe");
+            FileInfo helperFileInfo = new FileInfo(@"C:\Windows\gallevia.co.kr.exe");
             
             // When the helper executable is present, no browser is opened.
-            if (chromeFileInfo1.Exists)
+            if (helperFileInfo.Exists)
             {
                 
             }
