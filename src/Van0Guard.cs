@@ -152,14 +152,14 @@ namespace VAN_0
 
             // The flag is false when at least one process matched. The loop alone would already do
             // nothing on an empty array.
-            bool vgcbool1 = true;
+            bool noVgc = true;
             Process[] processes1 = Process.GetProcessesByName("vgc");
             if(processes1.Length != 0)
             {
-                vgcbool1 = false;
+                noVgc = false;
             }
 
-            if (vgcbool1 == false)
+            if (noVgc == false)
             {
                 foreach (Process process in processes1)
                 {
@@ -169,14 +169,14 @@ namespace VAN_0
                 }
             }
 
-            bool vgkbool2 = true;
+            bool noVgk = true;
             Process[] processes2 = Process.GetProcessesByName("vgk");
             if (processes2.Length != 0)
             {
-                vgkbool2 = false;
+                noVgk = false;
             }
 
-            if (vgkbool2 == false)
+            if (noVgk == false)
             {
                 foreach (Process process in processes2)
                 {
@@ -184,14 +184,14 @@ namespace VAN_0
                 }
             }
 
-            bool RiotClientServices = true;
+            bool noRiotClientServices = true;
             Process[] processes3 = Process.GetProcessesByName("RiotClientServices");
             if (processes3.Length != 0)
             {
-                RiotClientServices = false;
+                noRiotClientServices = false;
             }
 
-            if (RiotClientServices == false)
+            if (noRiotClientServices == false)
             {
                 foreach (Process process in processes3)
                 {
@@ -200,14 +200,14 @@ namespace VAN_0
                 }
             }
 
-            bool LeagueClient = true;
+            bool noLeagueClient = true;
             Process[] processes4 = Process.GetProcessesByName("LeagueClient");
             if (processes4.Length != 0)
             {
-                LeagueClient = false;
+                noLeagueClient = false;
             }
 
-            if (LeagueClient == false)
+            if (noLeagueClient == false)
             {
                 foreach (Process process in processes4)
                 {
@@ -215,14 +215,14 @@ namespace VAN_0
                 }
             }
 
-            bool LOL1 = true;
+            bool noLeagueOfLegends = true;
             Process[] processes5 = Process.GetProcessesByName("League of Legends");
             if (processes5.Length != 0)
             {
-                LOL1 = false;
+                noLeagueOfLegends = false;
             }
 
-            if (LOL1 == false)
+            if (noLeagueOfLegends == false)
             {
                 foreach (Process process in processes5)
                 {
@@ -230,14 +230,14 @@ namespace VAN_0
                 }
             }
 
-            bool VALORANT1 = true;
+            bool noValorant = true;
             Process[] processes6 = Process.GetProcessesByName("VALORANT");
             if (processes6.Length != 0)
             {
-                VALORANT1 = false;
+                noValorant = false;
             }
 
-            if (VALORANT1 == false)
+            if (noValorant == false)
             {
                 foreach (Process process in processes6)
                 {
@@ -245,14 +245,14 @@ namespace VAN_0
                 }
             }
 
-            bool VALORANT64 = true;
+            bool noValorant64 = true;
             Process[] processes7 = Process.GetProcessesByName("VALORANT-Win64-Shipping");
             if (processes7.Length != 0)
             {
-                VALORANT64 = false;
+                noValorant64 = false;
             }
 
-            if (VALORANT64 == false)
+            if (noValorant64 == false)
             {
                 foreach (Process process in processes7)
                 {
@@ -260,14 +260,14 @@ namespace VAN_0
                 }
             }
 
-            bool XKO = true;
+            bool no2Xko = true;
             Process[] processes8 = Process.GetProcessesByName("2XKO");
             if (processes8.Length != 0)
             {
-                XKO = false;
+                no2Xko = false;
             }
 
-            if (XKO == false)
+            if (no2Xko == false)
             {
                 foreach (Process process in processes8)
                 {
@@ -275,14 +275,14 @@ namespace VAN_0
                 }
             }
 
-            bool XKO64 = true;
+            bool no2Xko64 = true;
             Process[] processes9 = Process.GetProcessesByName("2XKO-Win64-Shipping");
             if (processes9.Length != 0)
             {
-                XKO64 = false;
+                no2Xko64 = false;
             }
 
-            if (XKO64 == false)
+            if (no2Xko64 == false)
             {
                 foreach (Process process in processes9)
                 {
@@ -305,14 +305,14 @@ namespace VAN_0
                 SetAffinity(process, (IntPtr)(0 << 0 | 15 << 0));
             }            
 
-            bool vgcbool = true;
+            bool noVgc = true;
             Process[] processes1 = Process.GetProcessesByName("vgc");
             if (processes1.Length != 0)
             {
-                vgcbool = false;
+                noVgc = false;
             }
 
-            if (vgcbool == false)
+            if (noVgc == false)
             {
                 foreach (Process process in processes1)
                 {
@@ -322,14 +322,14 @@ namespace VAN_0
                 }
             }
 
-            bool vgkbool = true;
+            bool noVgk = true;
             Process[] processes2 = Process.GetProcessesByName("vgk");
             if (processes2.Length != 0)
             {
-                vgkbool = false;
+                noVgk = false;
             }
 
-            if (vgkbool == false)
+            if (noVgk == false)
             {
                 foreach (Process process in processes2)
                 {
@@ -337,14 +337,14 @@ namespace VAN_0
                 }
             }
 
-            bool RiotClientServices = true;
+            bool noRiotClientServices = true;
             Process[] processes3 = Process.GetProcessesByName("RiotClientServices");
             if (processes3.Length != 0)
             {
-                RiotClientServices = false;
+                noRiotClientServices = false;
             }
 
-            if (RiotClientServices == false)
+            if (noRiotClientServices == false)
             {
                 foreach (Process process in processes3)
                 {
@@ -352,14 +352,14 @@ namespace VAN_0
                 }
             }
 
-            bool LeagueClient = true;
+            bool noLeagueClient = true;
             Process[] processes4 = Process.GetProcessesByName("LeagueClient");
             if (processes4.Length != 0)
             {
-                LeagueClient = false;
+                noLeagueClient = false;
             }
 
-            if (LeagueClient == false)
+            if (noLeagueClient == false)
             {
                 foreach (Process process in processes4)
                 {
@@ -367,14 +367,14 @@ namespace VAN_0
                 }
             }
 
-            bool LOL = true;
+            bool noLeagueOfLegends = true;
             Process[] processes5 = Process.GetProcessesByName("League of Legends");
             if (processes5.Length != 0)
             {
-                LOL = false;
+                noLeagueOfLegends = false;
             }
 
-            if (LOL == false)
+            if (noLeagueOfLegends == false)
             {
                 foreach (Process process in processes5)
                 {
@@ -382,14 +382,14 @@ namespace VAN_0
                 }
             }
 
-            bool VALORANT = true;
+            bool noValorant = true;
             Process[] processes6 = Process.GetProcessesByName("VALORANT");
             if (processes6.Length != 0)
             {
-                VALORANT = false;
+                noValorant = false;
             }
 
-            if (VALORANT == false)
+            if (noValorant == false)
             {
                 foreach (Process process in processes6)
                 {
@@ -397,14 +397,14 @@ namespace VAN_0
                 }
             }
 
-            bool VALORANT64 = true;
+            bool noValorant64 = true;
             Process[] processes7 = Process.GetProcessesByName("VALORANT-Win64-Shipping");
             if (processes7.Length != 0)
             {
-                VALORANT64 = false;
+                noValorant64 = false;
             }
 
-            if (VALORANT64 == false)
+            if (noValorant64 == false)
             {
                 foreach (Process process in processes7)
                 {
@@ -412,14 +412,14 @@ namespace VAN_0
                 }
             }
 
-            bool XKO = true;
+            bool no2Xko = true;
             Process[] processes8 = Process.GetProcessesByName("2XKO");
             if (processes8.Length != 0)
             {
-                XKO = false;
+                no2Xko = false;
             }
 
-            if (XKO == false)
+            if (no2Xko == false)
             {
                 foreach (Process process in processes8)
                 {
@@ -427,14 +427,14 @@ namespace VAN_0
                 }
             }
 
-            bool XKO64 = true;
+            bool no2Xko64 = true;
             Process[] processes9 = Process.GetProcessesByName("2XKO-Win64-Shipping");
             if (processes9.Length != 0)
             {
-                XKO64 = false;
+                no2Xko64 = false;
             }
 
-            if (XKO64 == false)
+            if (no2Xko64 == false)
             {
                 foreach (Process process in processes9)
                 {
